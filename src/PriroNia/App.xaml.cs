@@ -33,6 +33,10 @@ namespace PriroNia
         /// released and let a second instance start.
         /// </summary>
         private static Mutex mutex;
+        /// <summary>
+        /// The title of the welcome page, which a second start looks for with FindWindow.
+        /// </summary>
+        internal const string WindowTitle = "联想电脑管家欢迎页";
         private bool CanStart()
         {
             return EvritraServices.Instance.AllowPop();
@@ -95,7 +99,7 @@ namespace PriroNia
             IntPtr windowHandle =new IntPtr(0);
             IntPtr foregroundHandle = new IntPtr(0);
             // Exact title match; the result is zero when no such window exists.
-            windowHandle = FindWindow(null, "联想电脑管家欢迎页");
+            windowHandle = FindWindow(null, WindowTitle);
             foregroundHandle = GetForegroundWindow();
             if (windowHandle != IntPtr.Zero)
             {
