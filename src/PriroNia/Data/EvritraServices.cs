@@ -70,9 +70,8 @@ namespace PriroNia.Data
         /// </summary>
         public List<privigeInfo> GetPrivileges()
         {
-            StringBuilder ret = new StringBuilder(BufferLength);
-            APIWraper.GetConfigByKey("welcome", "privileges", ret, BufferLength);
-            return JsonConvert.DeserializeObject<List<privigeInfo>>(ret.ToString()) ?? new List<privigeInfo>();
+            string json = Read((ret, len) => APIWraper.GetConfigByKey("welcome", "privileges", ret, len));
+            return JsonConvert.DeserializeObject<List<privigeInfo>>(json) ?? new List<privigeInfo>();
         }
 
         /// <summary>
