@@ -84,8 +84,8 @@ namespace LsfSDK
         }
         /// <summary>
         /// Copies the managed options into the native structure as BSTRs and passes a pointer to a
-        /// temporary block. The block is freed after the call, so the native side must not keep the
-        /// pointer.
+        /// temporary block. The block and its strings are freed after the call, so the native side must
+        /// keep neither.
         /// </summary>
         public static int Login(string realm, IntPtr parentWindow, LOGIN_CALLBACK callback, LoginOptions loginOptions)
         {
@@ -108,6 +108,10 @@ namespace LsfSDK
 
             int ret = Login(realm, parentWindow, callback, lPtr);
             Marshal.FreeHGlobal(lPtr);
+            foreach (IntPtr bstr in new[] { loginOptionsSDK.CustomPhotoFullPath, loginOptionsSDK.LoginTxt, loginOptionsSDK.RealmImg, loginOptionsSDK.MainColor, loginOptionsSDK.Hideqq, loginOptionsSDK.Hidesina, loginOptionsSDK.UserType, loginOptionsSDK.UAgreementTxt, loginOptionsSDK.UAgreementUrl })
+            {
+                Marshal.FreeBSTR(bstr);
+            }
             return ret;
         }
 
@@ -159,6 +163,10 @@ namespace LsfSDK
 
             int ret = LoginByGroup(realm, parentWindow, callback, lPtr);
             Marshal.FreeHGlobal(lPtr);
+            foreach (IntPtr bstr in new[] { loginOptionsSDK.CustomPhotoFullPath, loginOptionsSDK.LoginTxt, loginOptionsSDK.RealmImg, loginOptionsSDK.MainColor, loginOptionsSDK.Hideqq, loginOptionsSDK.Hidesina, loginOptionsSDK.UserType, loginOptionsSDK.UAgreementTxt, loginOptionsSDK.UAgreementUrl })
+            {
+                Marshal.FreeBSTR(bstr);
+            }
             return ret;
         }
         public static string GetSTByGroup(string realm, string groupName)

@@ -31,7 +31,10 @@ namespace WpfApplication2
         }
         private void UcSlide_Loaded(object sender, RoutedEventArgs e)
         {
-            SetCount(3);
+            if (borders.Count == 0)
+            {
+                SetCount(3);
+            }
         }
 
         /// <summary>
@@ -57,7 +60,7 @@ namespace WpfApplication2
                 borders.Add( (Border)bor.Child);
 
             }
-            _lastindex = 0;
+            _index = _backindex = _lastindex = 0;
             sproot.Width = ITEM_WIDTH * count;
             this.UpdateLayout();
 
@@ -115,8 +118,8 @@ namespace WpfApplication2
                 storyBoard.Completed += StoryBoard_Completed;
 
             }
-            newbor.Width = 14;
             lastbor.Width = 5;
+            newbor.Width = 14;
 
             // RegisterName throws when a name is already registered, so the previous registration
             // is removed first.

@@ -16,13 +16,13 @@ namespace PriroNia.Tests
         }
 
         [Fact]
-        public void SetSoftwareEvent_Launch_SendsW0000WithTheChannel()
+        public void SetSoftwareEvent_Launch_SendsW0000WithTheLowerCasedChannel()
         {
             File.WriteAllText("WrapPlugin.txt", "channel=Web_Download\n");
 
             BigDataMethod.SetSoftwareEvent_Launch();
 
-            Assert.Equal(new[] { "Click\tW0000\tWelcomePage\t1\tchannel\tWeb_Download" }, File.ReadAllLines(Sent));
+            Assert.Equal(new[] { "Click\tW0000\tWelcomePage\t1\tchannel\tweb_download" }, File.ReadAllLines(Sent));
         }
 
         [Fact]

@@ -33,7 +33,7 @@ namespace Evritra.BigData
                 ParamPair paramPair = new ParamPair();
                 //渠道号
                 string channel = PriroNia.Data.EvritraServices.Instance.GetAppChannel();
-                channel.ToLower();
+                channel = channel.ToLower();
                 paramPair.Key = "channel";
                 paramPair.Value = channel;
 
