@@ -55,9 +55,9 @@ namespace PriroNia
             {
             }
             string MT = EvritraServices.Instance.GetMachineType();
-            bool bt = MT.IndexOf("Thinkpad", StringComparison.OrdinalIgnoreCase) != -1 ? true : false;
+            bool bt = MT.IndexOf("Thinkpad", StringComparison.OrdinalIgnoreCase) != -1;
             string channel = EvritraServices.Instance.GetAppChannel();
-            bool bchannel = channel.IndexOf("Preload_Thinkpad_SMB", StringComparison.OrdinalIgnoreCase) != -1 ? true : false;
+            bool bchannel = channel.IndexOf("Preload_Thinkpad_SMB", StringComparison.OrdinalIgnoreCase) != -1;
             LogHelper.WriteLog(string.Format("mt:{0} channel:{1} ret:{2}",MT,channel,bchannel&&bt),null);
             return bchannel && bt;
         }
@@ -96,11 +96,9 @@ namespace PriroNia
                 Environment.Exit(0);
                 return;
             }
-            IntPtr windowHandle =new IntPtr(0);
-            IntPtr foregroundHandle = new IntPtr(0);
             // Exact title match; the result is zero when no such window exists.
-            windowHandle = FindWindow(null, WindowTitle);
-            foregroundHandle = GetForegroundWindow();
+            IntPtr windowHandle = FindWindow(null, WindowTitle);
+            IntPtr foregroundHandle = GetForegroundWindow();
             if (windowHandle != IntPtr.Zero)
             {
                 if (foregroundHandle != windowHandle)
@@ -215,7 +213,7 @@ namespace PriroNia
         /// </summary>
         private void RunThinkPadProcess()
         {
-            string thisPath = Process.GetCurrentProcess().MainModule.FileName; ;
+            string thisPath = Process.GetCurrentProcess().MainModule.FileName;
             thisPath = System.IO.Path.GetDirectoryName(thisPath); //不带结尾的'\\'
             string messagePath = thisPath + "\\EvritraMessage.exe";
             string v_params = NewtonJsonHelper.ToJson(
