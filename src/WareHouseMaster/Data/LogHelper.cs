@@ -40,7 +40,6 @@ namespace WareHouseMaster.Data
 
                     if (st != null && st.FrameCount > 0)
                     {
-                        StackFrame sf = st.GetFrame(0);
                         writer.WriteLine(st.ToString());
                         Console.WriteLine(st.ToString());
                     }
