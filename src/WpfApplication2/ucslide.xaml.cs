@@ -57,7 +57,7 @@ namespace WpfApplication2
                 sproot.Children.Add(bor);
 
                 // The inner dot is stored, because that is the element whose width is animated.
-                borders.Add( (Border)bor.Child);
+                borders.Add(bor1);
 
             }
             _index = _backindex = _lastindex = 0;
