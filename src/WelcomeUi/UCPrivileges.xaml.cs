@@ -90,13 +90,13 @@ namespace WelcomeUi
                 {
                     // Checked before Clear so the first non-empty update plays the show animations
                     // and later ones play the update transition.
-                    bool isFisrt = lsprivigedata.Count == 0;
+                    bool isFirst = lsprivigedata.Count == 0;
                     lsprivigedata.Clear();
                     foreach (var p in Infos)
                     {
                         lsprivigedata.Add(p);
                     }
-                    if (isFisrt)
+                    if (isFirst)
                     {
                         //begin显示
                         loadImages();
@@ -144,7 +144,6 @@ namespace WelcomeUi
             {
                 var privigeInfo = lsprivigedata[i];
                 gridPrivilList[i].Visibility = Visibility.Visible;
-                string icopath = privigeInfo.getIconName();
                 string pngpath = PriroNia.Data.EvritraServices.Instance.GetCachePath() + "\\" + privigeInfo.getshortPicName();
                 imgPrivilList[i].Source = PriroNia.Data.ImageSourceManager.Instance.Add(pngpath);
 

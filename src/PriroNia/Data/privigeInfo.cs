@@ -10,11 +10,6 @@ namespace PriroNia.Data
         public string icon;
         public string pic;
 
-        public string getIconName()
-        {
-            return icon.Substring(icon.LastIndexOf('/') + 1);
-        }
-
         public string getshortPicName()
         {
             return pic.Substring(pic.LastIndexOf('/') + 1);
