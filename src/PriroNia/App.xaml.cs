@@ -55,11 +55,11 @@ namespace PriroNia
             {
             }
             string MT = EvritraServices.Instance.GetMachineType();
-            bool bt = MT.IndexOf("Thinkpad", StringComparison.OrdinalIgnoreCase) != -1;
+            bool isThinkPad = MT.IndexOf("Thinkpad", StringComparison.OrdinalIgnoreCase) != -1;
             string channel = EvritraServices.Instance.GetAppChannel();
-            bool bchannel = channel.IndexOf("Preload_Thinkpad_SMB", StringComparison.OrdinalIgnoreCase) != -1;
-            LogHelper.WriteLog(string.Format("mt:{0} channel:{1} ret:{2}",MT,channel,bchannel&&bt),null);
-            return bchannel && bt;
+            bool isSmbChannel = channel.IndexOf("Preload_Thinkpad_SMB", StringComparison.OrdinalIgnoreCase) != -1;
+            LogHelper.WriteLog(string.Format("mt:{0} channel:{1} ret:{2}",MT,channel,isSmbChannel&&isThinkPad),null);
+            return isSmbChannel && isThinkPad;
         }
         static  System.Diagnostics.Process GetExistProcess()
         {
