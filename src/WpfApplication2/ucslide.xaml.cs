@@ -47,17 +47,17 @@ namespace WpfApplication2
             borders.Clear();
             for (int i = 0; i < count; i++)
             {
-                Border bor = new Border() { Width = ITEM_WIDTH};
-                Border bor1 = new Border() { CornerRadius=new CornerRadius(2.5),Background=Brushes.White,Width=5,Height=5 };
+                Border cell = new Border() { Width = ITEM_WIDTH};
+                Border dot = new Border() { CornerRadius=new CornerRadius(2.5),Background=Brushes.White,Width=5,Height=5 };
                 if (i == 0)
                 {
-                    bor1.Width = 14;
+                    dot.Width = 14;
                 }
-                bor.Child = bor1;
-                sproot.Children.Add(bor);
+                cell.Child = dot;
+                sproot.Children.Add(cell);
 
                 // The inner dot is stored, because that is the element whose width is animated.
-                borders.Add(bor1);
+                borders.Add(dot);
 
             }
             _index = _backindex = _lastindex = 0;
@@ -94,24 +94,24 @@ namespace WpfApplication2
             {
                 storyBoard = new Storyboard();
 
-                DoubleAnimation dw2 = new DoubleAnimation();
-                dw2.From = 14;
-                dw2.To = 5;
+                DoubleAnimation widthAnimation = new DoubleAnimation();
+                widthAnimation.From = 14;
+                widthAnimation.To = 5;
 
-                dw2.Duration = new Duration(TimeSpan.FromMilliseconds(350));
+                widthAnimation.Duration = new Duration(TimeSpan.FromMilliseconds(350));
 
-                Storyboard.SetTargetName(dw2, "oldbor");
-                Storyboard.SetTargetProperty(dw2, new PropertyPath(Border.WidthProperty));
-                storyBoard.Children.Add(dw2);
+                Storyboard.SetTargetName(widthAnimation, "oldbor");
+                Storyboard.SetTargetProperty(widthAnimation, new PropertyPath(Border.WidthProperty));
+                storyBoard.Children.Add(widthAnimation);
 
 
-                dw2 = new DoubleAnimation();
-                dw2.From = 5;
-                dw2.To = 14;
-                dw2.Duration = new Duration(TimeSpan.FromMilliseconds(350));
-                Storyboard.SetTargetName(dw2, "newbor");
-                Storyboard.SetTargetProperty(dw2, new PropertyPath(Border.WidthProperty));
-                storyBoard.Children.Add(dw2);
+                widthAnimation = new DoubleAnimation();
+                widthAnimation.From = 5;
+                widthAnimation.To = 14;
+                widthAnimation.Duration = new Duration(TimeSpan.FromMilliseconds(350));
+                Storyboard.SetTargetName(widthAnimation, "newbor");
+                Storyboard.SetTargetProperty(widthAnimation, new PropertyPath(Border.WidthProperty));
+                storyBoard.Children.Add(widthAnimation);
                 // With Stop the animated values are dropped when the animation ends, so the final
                 // widths set directly below are what remain.
                 storyBoard.FillBehavior = FillBehavior.Stop;
