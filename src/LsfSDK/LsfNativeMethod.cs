@@ -108,10 +108,7 @@ namespace LsfSDK
 
             int ret = Login(realm, parentWindow, callback, lPtr);
             Marshal.FreeHGlobal(lPtr);
-            foreach (IntPtr bstr in new[] { loginOptionsSDK.CustomPhotoFullPath, loginOptionsSDK.LoginTxt, loginOptionsSDK.RealmImg, loginOptionsSDK.MainColor, loginOptionsSDK.Hideqq, loginOptionsSDK.Hidesina, loginOptionsSDK.UserType, loginOptionsSDK.UAgreementTxt, loginOptionsSDK.UAgreementUrl })
-            {
-                Marshal.FreeBSTR(bstr);
-            }
+            FreeStrings(loginOptionsSDK);
             return ret;
         }
 
@@ -163,11 +160,18 @@ namespace LsfSDK
 
             int ret = LoginByGroup(realm, parentWindow, callback, lPtr);
             Marshal.FreeHGlobal(lPtr);
+            FreeStrings(loginOptionsSDK);
+            return ret;
+        }
+        /// <summary>
+        /// Frees the BSTRs that Login and LoginByGroup copied into the options structure.
+        /// </summary>
+        private static void FreeStrings(LoginOptions_SDK loginOptionsSDK)
+        {
             foreach (IntPtr bstr in new[] { loginOptionsSDK.CustomPhotoFullPath, loginOptionsSDK.LoginTxt, loginOptionsSDK.RealmImg, loginOptionsSDK.MainColor, loginOptionsSDK.Hideqq, loginOptionsSDK.Hidesina, loginOptionsSDK.UserType, loginOptionsSDK.UAgreementTxt, loginOptionsSDK.UAgreementUrl })
             {
                 Marshal.FreeBSTR(bstr);
             }
-            return ret;
         }
         public static string GetSTByGroup(string realm, string groupName)
         {
